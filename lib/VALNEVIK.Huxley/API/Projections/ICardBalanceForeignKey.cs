@@ -1,0 +1,9 @@
+namespace VALNEVIK.Huxley.API.Projections
+{
+    public interface ICardBalanceForeignKey
+    {
+        int CardId { get; set; }
+
+        int ForeignCurrencyId { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace VALNEVIK.Huxley.API.Projections
+{
+    public interface IPayrollSettingsProjection
+    {
+        int CurrentYear { get; set; }
+    }
+}

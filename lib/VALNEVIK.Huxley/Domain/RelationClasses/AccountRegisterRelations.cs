@@ -1,0 +1,12 @@
+using SD.LLBLGen.Pro.ORMSupportClasses;
+
+namespace VALNEVIK.Huxley.Domain.LLBLGen.RelationClasses
+{
+    public class AccountRegisterRelations
+    {
+        public IEntityRelation AccountEntityUsingAccountId
+        {
+            get { return new EntityRelation(RelationType.ManyToOne, "Account", "RecordId", "AccountId"); }
+        }
+    }
+}
