@@ -5,7 +5,12 @@ namespace VALNEVIK.Huxley.Utilities.Core
     /// </summary>
     public abstract class ApplyVisitor<T> : VisitorOf<T>
     {
-        public abstract void Apply(T input);
+        /// <summary>
+        /// Does nothing unless overridden.
+        /// </summary>
+        public virtual void Apply(T input)
+        {
+        }
 
         public virtual void ProcessNode(Tree<T> node)
         {

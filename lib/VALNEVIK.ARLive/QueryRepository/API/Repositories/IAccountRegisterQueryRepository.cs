@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using VALNEVIK.ARLive.API;
+using VALNEVIK.Huxley.API.Projections;
+
+namespace VALNEVIK.ARLive.QueryRepository.API.Repositories
+{
+    public interface IAccountRegisterQueryRepository
+    {
+        /// <summary>
+        /// The stored rows of the keys, by record id.
+        /// </summary>
+        IDictionary<int, IAccountRegisterProjection> GetAccountRegisters(IExecutionContext executionContext, IAccountRegisterKey[] keys);
+    }
+}
