@@ -50,7 +50,7 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
         }
 
         public static void AddToUnitOfWork(
-            ISaveEntityOperation operation,
+            this ISaveEntityOperation operation,
             Tree<IDatabaseCommandOperation> scope,
             UnitOfWork2 unitOfWork)
         {
