@@ -13,7 +13,7 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
     public class BulkDeleteAggregateDatabaseOperationVisitor: MapVisitor<IDatabaseCommandOperation, IDatabaseCommandOperation>
     {
         /// <summary>
-        /// Only the last bulk account delete seen is kept; a later one replaces the earlier ids.
+        /// The record ids of every bulk account delete seen.
         /// </summary>
         private int[] _deleteAccountRecordIds;
         public override IDatabaseCommandOperation Map(IDatabaseCommandOperation current)
@@ -21,7 +21,7 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
             var bulkDeleteAccountOperation = current as BulkDeleteAggregateOperation<AccountEntity>;
             if (bulkDeleteAccountOperation != null)
             {
-                _deleteAccountRecordIds = (current as BulkDeleteAggregateOperation<AccountEntity>)?.Entity.Select(g => g.RecordId).ToArray();
+                _deleteAccountRecordIds = (_deleteAccountRecordIds ?? new int[0]).Concat((current as BulkDeleteAggregateOperation<AccountEntity>)?.Entity.Select(g => g.RecordId)).ToArray();
                 // The null operation keeps the node in place while stopping the bulk delete from
                 // running itself.
                 return new NullDatabaseCommandOperation();

@@ -60,28 +60,18 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen.Tests
             root.Apply(new LLBLGenOperationMappingVisitor(Context), visitor => visitor);
         }
 
-        /// <summary>
-        /// Runs the SQL with the values as parameters @p0, @p1, ...
-        /// </summary>
         public void Execute(string sql, params object[] values)
         {
-            using (var command = Connection.CreateCommand())
+            using (var command = Command(sql, values))
             {
-                command.CommandText = sql;
-                for (int index = 0; index < values.Length; index++)
-                {
-                    command.Parameters.AddWithValue("@p" + index, values[index]);
-                }
-
                 command.ExecuteNonQuery();
             }
         }
 
-        public long Scalar(string sql)
+        public long Scalar(string sql, params object[] values)
         {
-            using (var command = Connection.CreateCommand())
+            using (var command = Command(sql, values))
             {
-                command.CommandText = sql;
                 return Convert.ToInt64(command.ExecuteScalar());
             }
         }
@@ -106,6 +96,21 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen.Tests
             }
 
             return string.Join("|", rows);
+        }
+
+        /// <summary>
+        /// A command of the SQL with the values as parameters @p0, @p1, ...
+        /// </summary>
+        private SqliteCommand Command(string sql, object[] values)
+        {
+            var command = Connection.CreateCommand();
+            command.CommandText = sql;
+            for (int index = 0; index < values.Length; index++)
+            {
+                command.Parameters.AddWithValue("@p" + index, values[index]);
+            }
+
+            return command;
         }
 
         public void Dispose()
