@@ -41,9 +41,8 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
             var updateOperations = _this.Apply(new CollectExistingCompanyPropertyVisitor(), v => v.CompanyPropertyOperations);
             var existingKeys = updateOperations.Select(k => k.Name).ToArray();
             var existingCompanyProperties = _queryRepository.GetCompanyPropertyByName(_executionContext, existingKeys).Values.Select(c => c.Name);
-            // Duplicate update names for one missing property each produce a save, because the
-            // names are not made distinct here.
-            foreach (var entity in updateOperations.Where(g => !existingCompanyProperties.Contains(g.Name)).Select(g => new CompanyPropertyEntity { Name = g.Name, Type = (int)g.Type }).Select(g => new SaveEntityOperation<CompanyPropertyEntity>(g)))
+            // Updates of one missing name are grouped, so each missing property gets one save.
+            foreach (var entity in updateOperations.Where(g => !existingCompanyProperties.Contains(g.Name)).GroupBy(g => g.Name).Select(g => g.First()).Select(g => new CompanyPropertyEntity { Name = g.Name, Type = (int)g.Type }).Select(g => new SaveEntityOperation<CompanyPropertyEntity>(g)))
             {
                 _this.AddChild(entity);
             }

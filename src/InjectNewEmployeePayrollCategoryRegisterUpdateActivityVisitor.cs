@@ -92,8 +92,8 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
                         throw new HuxleyApplicationException("The database operation 'EmployeePayrollCategoryRegisterUpdateActivityDatabaseOperation' must be in the current or previous payroll years.");
                     }
 
-                    // Keys that already carry a register id match neither branch, so they are not
-                    // re-added and their activity is dropped along with the original operation.
+                    // Keys that already carry a register id are added back under the root as they
+                    // are.
                     var keyCopy = key;
                     if (keyCopy.EmployeePayrollCategoryRegistersId == null)
                     {
@@ -112,6 +112,10 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
                             // it for one register and month can be summed first.
                             newOperations.Add(new Tuple<IEmployeePayrollCategoryRegisterKey, decimal>(keyCopy, current.Delta));
                         }
+                    }
+                    else
+                    {
+                        Root.AddChild(new EmployeePayrollCategoryRegisterUpdateActivityDatabaseOperation(current.Delta, new[] { keyCopy }));
                     }
                 }
             }
