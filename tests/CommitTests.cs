@@ -45,6 +45,18 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen.Tests
         }
 
         [Fact]
+        public void MappingVisitorCommitsInOneTransaction()
+        {
+            _database.Execute("DROP TABLE AccountBalance");
+            var root = TestDatabase.Tree(
+                new SaveEntityOperation<BusinessEventEntity>(new BusinessEventEntity { Memo = "rolled back" }),
+                new AccountBalanceUpdateCurrentBalanceDatabaseOperation(1, 1));
+
+            Assert.ThrowsAny<Exception>(() => _database.Commit(root));
+            Assert.Equal(0, _database.Scalar("SELECT COUNT(*) FROM BusinessEvent"));
+        }
+
+        [Fact]
         public void GetBusinessEntitiesReturnsTheSavedEntitiesByName()
         {
             var first = new AccountEntity { Name = "first" };
