@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.ARLive.API;
 using VALNEVIK.Huxley.DataAccessLayer.Utilities;
 
@@ -36,13 +37,7 @@ namespace VALNEVIK.ARLive.QueryRepository.Repositories
             using (var command = scope.DbConnection.CreateCommand())
             {
                 var filters = keyValues.Select(values => "(" + string.Join(" AND ", keyColumns.Select((column, index) =>
-                {
-                    var parameter = command.CreateParameter();
-                    parameter.ParameterName = "@p" + command.Parameters.Count;
-                    parameter.Value = values[index];
-                    command.Parameters.Add(parameter);
-                    return column + " = " + parameter.ParameterName;
-                })) + ")");
+                    column + " = " + DataAccessAdapterBase.AddParameter(command, values[index]))) + ")");
                 command.CommandText = query + " WHERE " + string.Join(" OR ", filters);
                 using (var reader = command.ExecuteReader())
                 {
