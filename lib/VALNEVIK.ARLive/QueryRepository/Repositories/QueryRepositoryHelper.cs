@@ -41,12 +41,15 @@ namespace VALNEVIK.ARLive.QueryRepository.Repositories
                 command.CommandText = query + " WHERE " + string.Join(" OR ", filters);
                 using (var reader = command.ExecuteReader())
                 {
+                    var columnProperties = Enumerable.Range(0, reader.FieldCount)
+                        .Select(column => properties.FirstOrDefault(candidate => candidate.Name == reader.GetName(column)))
+                        .ToArray();
                     while (reader.Read())
                     {
                         var result = create();
                         for (int column = 0; column < reader.FieldCount; column++)
                         {
-                            var property = properties.FirstOrDefault(candidate => candidate.Name == reader.GetName(column));
+                            var property = columnProperties[column];
                             if (property != null)
                             {
                                 property.SetValue(result, ConvertValue(reader.GetValue(column), property.PropertyType));
