@@ -32,7 +32,7 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen.Tests
                 new AccountBalanceForeignUpdateCurrentBalanceForeignDatabaseOperation(1, 1, 1, 2),
                 new AccountBalanceForeignUpdateCurrentBalanceForeignDatabaseOperation(1, 1, 1, 2),
                 new JobCacheUpdateCostDatabaseOperation(4, new[] { TestDatabase.Key<IJobCacheKey>(new { JobId = 1 }) }),
-                new JobCacheUpdateCostDatabaseOperation(6, new[] { TestDatabase.Key<IJobCacheKey>(new { JobId = 1 }) }));
+                new JobCacheUpdateCostDatabaseOperation(6, new[] { TestDatabase.Key<IJobCacheKey>(new { JobId = 1 }), TestDatabase.Key<IJobCacheKey>(new { JobId = 1 }) }));
             root.Children.First().AddChild(new NullDatabaseCommandOperation());
 
             var mapped = root.Apply(new CoalesceNodesVisitor(), v => v.Root);

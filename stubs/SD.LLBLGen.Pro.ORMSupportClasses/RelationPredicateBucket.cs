@@ -3,11 +3,6 @@ namespace SD.LLBLGen.Pro.ORMSupportClasses
 {
     public class RelationPredicateBucket : IRelationPredicateBucket
     {
-        public RelationPredicateBucket()
-        {
-            PredicateExpression = new PredicateExpression();
-        }
-
         public RelationPredicateBucket(IPredicate filter)
         {
             PredicateExpression = new PredicateExpression(filter);

@@ -31,7 +31,7 @@ namespace VALNEVIK.ARLive.DatabaseOperations.LLBLGen
 
         /// <summary>
         /// Makes one operation per key, keys being equal when their values are, with each of the
-        /// deltas summed over every operation that names the key.
+        /// deltas summed over every operation that names the key (once, however often it names it).
         /// </summary>
         public static IEnumerable<TOperation> SumByKey<TOperation, TKey>(
             IEnumerable<TOperation> operations,
@@ -40,7 +40,7 @@ namespace VALNEVIK.ARLive.DatabaseOperations.LLBLGen
             Func<TKey, decimal[], TOperation> create)
         {
             return operations
-                .SelectMany(operation => keysOf(operation).Select(key => new { Key = key, Deltas = deltasOf(operation) }))
+                .SelectMany(operation => keysOf(operation).DistinctBy(key => KeyValues(key)).Select(key => new { Key = key, Deltas = deltasOf(operation) }))
                 .GroupBy(item => KeyValues(item.Key))
                 .Select(group => create(
                     group.First().Key,
