@@ -48,9 +48,9 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
                     return Enumerable.Empty<TEntity>();
                 }
 
-                // Cast is lazy and runs after the lock is released, so enumerating while another
-                // thread adds can see a list that is being changed.
-                return entities.Cast<TEntity>();
+                // The entities are copied while the lock is held, so a later add does not change
+                // what the caller enumerates.
+                return entities.Cast<TEntity>().ToList();
             }
         }
     }

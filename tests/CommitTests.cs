@@ -65,7 +65,9 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen.Tests
 
             _database.Commit(root);
 
-            Assert.Equal(new[] { first, second }, root.GetBusinessEntities<AccountEntity>("AccountEntity"));
+            var saved = root.GetBusinessEntities<AccountEntity>("AccountEntity");
+            root.AddEntity("AccountEntity", new AccountEntity { Name = "third" });
+            Assert.Equal(new[] { first, second }, saved);
             Assert.NotEqual(0, second.RecordId);
             Assert.Empty(root.GetBusinessEntities<AccountEntity>("JobEntity"));
         }
