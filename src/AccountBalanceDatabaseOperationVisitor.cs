@@ -23,7 +23,7 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
             var attributeMapValueSaveOperation = node.Parent.Item as SaveEntityOperation<AccountEntity>;
             if (attributeMapValueSaveOperation == null) return;
 
-            account.DependentDatabaseOperations.Add(new DependentDatabaseOperation(AccountBalanceEntity.Relations.AccountEntityUsingAccountId, attributeMapValueSaveOperation.Entity as IEntity2));
+            account.DependentDatabaseOperations.Add(new DependentDatabaseOperation(AccountBalanceEntity.Relations.AccountEntityUsingAccountId, attributeMapValueSaveOperation.Entity));
         }
         
         public override void Apply(IDatabaseCommandOperation input)

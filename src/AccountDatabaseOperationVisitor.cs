@@ -22,7 +22,7 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
             // A top-level account, or one under any other kind of save, gets no dependency.
             if (parentAccount == null) return;
 
-            account.DependentDatabaseOperations.Add(new DependentDatabaseOperation(AccountEntity.Relations.AccountEntityUsingRecordIdParentPtr, parentAccount.Entity as IEntity2));
+            account.DependentDatabaseOperations.Add(new DependentDatabaseOperation(AccountEntity.Relations.AccountEntityUsingRecordIdParentPtr, parentAccount.Entity));
         }
         
         public override void Apply(IDatabaseCommandOperation input)

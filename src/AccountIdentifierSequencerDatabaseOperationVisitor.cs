@@ -25,7 +25,7 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
             // through the account-id relation.
             foreach (var sequence in identifierSequenceEntityOperation.Entity.IdentifierSequences)
             {
-                accountEntityOperation.DependentDatabaseOperations.Add(new DependentDatabaseOperation(AccountEntity.Relations.IdentifierSequenceEntityUsingAccountId, sequence as IEntity2));
+                accountEntityOperation.DependentDatabaseOperations.Add(new DependentDatabaseOperation(AccountEntity.Relations.IdentifierSequenceEntityUsingAccountId, sequence));
             }
         }
         

@@ -31,7 +31,7 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
             // Registers not directly under an account save are skipped.
             if (parentAccount == null) return;
 
-            accountRegister.DependentDatabaseOperations.Add(new DependentDatabaseOperation(AccountRegisterEntity.Relations.AccountEntityUsingAccountId, parentAccount.Entity as IEntity2));
+            accountRegister.DependentDatabaseOperations.Add(new DependentDatabaseOperation(AccountRegisterEntity.Relations.AccountEntityUsingAccountId, parentAccount.Entity));
         }
     }
 }

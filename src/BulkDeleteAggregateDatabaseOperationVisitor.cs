@@ -21,7 +21,7 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
             var bulkDeleteAccountOperation = current as BulkDeleteAggregateOperation<AccountEntity>;
             if (bulkDeleteAccountOperation != null)
             {
-                _deleteAccountRecordIds = (_deleteAccountRecordIds ?? new int[0]).Concat((current as BulkDeleteAggregateOperation<AccountEntity>)?.Entity.Select(g => g.RecordId)).ToArray();
+                _deleteAccountRecordIds = (_deleteAccountRecordIds ?? new int[0]).Concat(bulkDeleteAccountOperation.Entity.Select(g => g.RecordId)).ToArray();
                 // The null operation keeps the node in place while stopping the bulk delete from
                 // running itself.
                 return new NullDatabaseCommandOperation();

@@ -37,7 +37,7 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
                     // ask for one row.
                     return
                         _updateAccountRegisterOperations.SelectMany(
-                            g => ((UpdateBatchOnKeysOperation<AccountRegisterEntity, IAccountRegisterKey>)g).Keys.Select(
+                            g => g.Keys.Select(
                                 key =>
                                     {
                                         var item = ARLiveDynamicType<IAccountRegisterKey>.NewInstance();

@@ -22,7 +22,7 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
             var superannuationFundEntity = node.Parent.Item as SaveEntityOperation<SuperannuationFundEntity>;
             // Only audit rows saved directly under a superannuation fund save are linked.
             if (superannuationFundEntity == null) return;
-            auditEntity.DependentDatabaseOperationsWithoutForeignKey.Add(new DependentDatabaseOperationWithoutForeignKey(superannuationFundEntity.Entity as IEntity2, SuperannuationFundFields.RecordId, AuditHistoryFields.ResourceId));
+            auditEntity.DependentDatabaseOperationsWithoutForeignKey.Add(new DependentDatabaseOperationWithoutForeignKey(superannuationFundEntity.Entity, SuperannuationFundFields.RecordId, AuditHistoryFields.ResourceId));
         }
         
         public override void Apply(IDatabaseCommandOperation input)
