@@ -94,28 +94,27 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
 
                     // Keys that already carry a register id are added back under the root as they
                     // are.
-                    var keyCopy = key;
-                    if (keyCopy.EmployeePayrollCategoryRegistersId == null)
+                    if (key.EmployeePayrollCategoryRegistersId == null)
                     {
-                        var uniqueKey = CreateEmployeePaymentHistoryKey(keyCopy.EmployeePayrollDetailsId, keyCopy.PayrollCategoryId, keyCopy.Year);
+                        var uniqueKey = CreateEmployeePaymentHistoryKey(key.EmployeePayrollDetailsId, key.PayrollCategoryId, key.Year);
                         IEmployeePayrollCategoryRegistersProjection existingRegister;
                         if (_existingKeys.TryGetValue(uniqueKey, out existingRegister))
                         {
                             // This sets the id on the key object itself, so it is shared with the
                             // original operation rather than copied.
-                            keyCopy.EmployeePayrollCategoryRegistersId = existingRegister.Id;
-                            Root.AddChild(new EmployeePayrollCategoryRegisterUpdateActivityDatabaseOperation(current.Delta, new[] { keyCopy }));
+                            key.EmployeePayrollCategoryRegistersId = existingRegister.Id;
+                            Root.AddChild(new EmployeePayrollCategoryRegisterUpdateActivityDatabaseOperation(current.Delta, new[] { key }));
                         }
                         else
                         {
                             // Activity for keys with no known register is held back so that all of
                             // it for one register and month can be summed first.
-                            newOperations.Add(new Tuple<IEmployeePayrollCategoryRegisterKey, decimal>(keyCopy, current.Delta));
+                            newOperations.Add(new Tuple<IEmployeePayrollCategoryRegisterKey, decimal>(key, current.Delta));
                         }
                     }
                     else
                     {
-                        Root.AddChild(new EmployeePayrollCategoryRegisterUpdateActivityDatabaseOperation(current.Delta, new[] { keyCopy }));
+                        Root.AddChild(new EmployeePayrollCategoryRegisterUpdateActivityDatabaseOperation(current.Delta, new[] { key }));
                     }
                 }
             }
