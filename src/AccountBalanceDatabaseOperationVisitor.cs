@@ -15,15 +15,15 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
     {
         public override void ProcessNode(Tree<IDatabaseCommandOperation> node)
         {
-            var account = node.Item as SaveEntityOperation<AccountBalanceEntity>;
+            var accountBalance = node.Item as SaveEntityOperation<AccountBalanceEntity>;
             // Nodes that are not balance saves, or whose parent is not an account save, are left
             // untouched.
-            if (account == null) return;
+            if (accountBalance == null) return;
 
-            var attributeMapValueSaveOperation = node.Parent.Item as SaveEntityOperation<AccountEntity>;
-            if (attributeMapValueSaveOperation == null) return;
+            var parentAccount = node.Parent.Item as SaveEntityOperation<AccountEntity>;
+            if (parentAccount == null) return;
 
-            account.DependentDatabaseOperations.Add(new DependentDatabaseOperation(AccountBalanceEntity.Relations.AccountEntityUsingAccountId, attributeMapValueSaveOperation.Entity));
+            accountBalance.DependentDatabaseOperations.Add(new DependentDatabaseOperation(AccountBalanceEntity.Relations.AccountEntityUsingAccountId, parentAccount.Entity));
         }
         
         public override void Apply(IDatabaseCommandOperation input)

@@ -15,15 +15,15 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
         /// </summary>
         public override void ProcessNode(Tree<IDatabaseCommandOperation> node)
         {
-            var identifierSequenceEntityOperation = node.Item as SaveEntityOperation<SequenceNumberEntity>;
-            if (identifierSequenceEntityOperation == null) return;
+            var sequenceNumberEntityOperation = node.Item as SaveEntityOperation<SequenceNumberEntity>;
+            if (sequenceNumberEntityOperation == null) return;
 
             var accountEntityOperation = node.Parent.Item as SaveEntityOperation<AccountEntity>;
             if (accountEntityOperation == null) return;
 
             // An empty IdentifierSequences collection adds nothing; each sequence is linked
             // through the account-id relation.
-            foreach (var sequence in identifierSequenceEntityOperation.Entity.IdentifierSequences)
+            foreach (var sequence in sequenceNumberEntityOperation.Entity.IdentifierSequences)
             {
                 accountEntityOperation.DependentDatabaseOperations.Add(new DependentDatabaseOperation(AccountEntity.Relations.IdentifierSequenceEntityUsingAccountId, sequence));
             }

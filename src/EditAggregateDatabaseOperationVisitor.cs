@@ -97,8 +97,8 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
     /// </summary>
     private Int32 GetEntityPrimaryValue(IEntity2 entity)
     {
-      var primaryKeyIndex = entity.Fields["RecordId"];
-      var primaryKeyValue = entity.GetCurrentFieldValue(primaryKeyIndex.FieldIndex);
+      var primaryKeyField = entity.Fields["RecordId"];
+      var primaryKeyValue = entity.GetCurrentFieldValue(primaryKeyField.FieldIndex);
 
       return (Int32) primaryKeyValue;
     }

@@ -13,8 +13,8 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
     {
         public override void ProcessNode(Tree<IDatabaseCommandOperation> node)
         {
-            var _this = node.Item as SaveEntityOperation<EmployeePayEventEntity>;
-            if (_this == null)
+            var payEvent = node.Item as SaveEntityOperation<EmployeePayEventEntity>;
+            if (payEvent == null)
             {
                 return;
             }
@@ -27,7 +27,7 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
                 return;
             }
 
-            _this.DependentDatabaseOperations.Add(
+            payEvent.DependentDatabaseOperations.Add(
                 new DependentDatabaseOperation(
                     EmployeePayEventEntity.Relations.BusinessEventEntityUsingEmployeePaymentEventId,
                     parent.Entity));

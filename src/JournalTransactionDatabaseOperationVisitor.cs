@@ -13,8 +13,8 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
     {
         public override void ProcessNode(Tree<IDatabaseCommandOperation> node)
         {
-            var _this = node.Item as SaveEntityOperation<JournalTransactionEntity>;
-            if (_this == null)
+            var journalTransaction = node.Item as SaveEntityOperation<JournalTransactionEntity>;
+            if (journalTransaction == null)
             {
                 return;
             }
@@ -27,7 +27,7 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
                 return;
             }
 
-            _this.DependentDatabaseOperations.Add(
+            journalTransaction.DependentDatabaseOperations.Add(
                 new DependentDatabaseOperation(
                     JournalTransactionEntity.Relations.BusinessEventEntityUsingBusinessEventId,
                     parent.Entity));

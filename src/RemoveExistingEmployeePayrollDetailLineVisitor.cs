@@ -19,7 +19,7 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
     /// </summary>
     public class RemoveExistingEmployeePayrollDetailLineVisitor : MapVisitor<IDatabaseCommandOperation, IDatabaseCommandOperation>
     {
-        private readonly List<EmployeePayrollDetailLineUpdatePayrollCategoryDatabaseOperation> _updateAccountRegisterOperations =
+        private readonly List<EmployeePayrollDetailLineUpdatePayrollCategoryDatabaseOperation> _updateEmployeePayrollDetailLineOperations =
             new List<EmployeePayrollDetailLineUpdatePayrollCategoryDatabaseOperation>();
 
         private readonly IExecutionContext _executionContext;
@@ -55,7 +55,7 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
             get
             {
                 return
-                    _updateAccountRegisterOperations.SelectMany(
+                    _updateEmployeePayrollDetailLineOperations.SelectMany(
                         g =>
                         g.Keys.Select(key =>
                         {
@@ -75,7 +75,7 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
         {
             if (input is EmployeePayrollDetailLineUpdatePayrollCategoryDatabaseOperation)
             {
-                _updateAccountRegisterOperations.Add(input as EmployeePayrollDetailLineUpdatePayrollCategoryDatabaseOperation);
+                _updateEmployeePayrollDetailLineOperations.Add(input as EmployeePayrollDetailLineUpdatePayrollCategoryDatabaseOperation);
                 return new NullDatabaseCommandOperation();
             }
             else

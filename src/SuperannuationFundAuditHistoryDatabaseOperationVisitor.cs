@@ -16,13 +16,13 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
         /// </summary>
         public override void ProcessNode(Tree<IDatabaseCommandOperation> node)
         {
-            var auditEntity = node.Item as SaveEntityOperation<AuditHistoryEntity>;
-            if (auditEntity == null) return;
+            var auditEntityOperation = node.Item as SaveEntityOperation<AuditHistoryEntity>;
+            if (auditEntityOperation == null) return;
 
-            var superannuationFundEntity = node.Parent.Item as SaveEntityOperation<SuperannuationFundEntity>;
+            var superannuationFundEntityOperation = node.Parent.Item as SaveEntityOperation<SuperannuationFundEntity>;
             // Only audit rows saved directly under a superannuation fund save are linked.
-            if (superannuationFundEntity == null) return;
-            auditEntity.DependentDatabaseOperationsWithoutForeignKey.Add(new DependentDatabaseOperationWithoutForeignKey(superannuationFundEntity.Entity, SuperannuationFundFields.RecordId, AuditHistoryFields.ResourceId));
+            if (superannuationFundEntityOperation == null) return;
+            auditEntityOperation.DependentDatabaseOperationsWithoutForeignKey.Add(new DependentDatabaseOperationWithoutForeignKey(superannuationFundEntityOperation.Entity, SuperannuationFundFields.RecordId, AuditHistoryFields.ResourceId));
         }
         
         public override void Apply(IDatabaseCommandOperation input)
