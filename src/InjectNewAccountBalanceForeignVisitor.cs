@@ -91,19 +91,19 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
 
         public override bool BeforeStartingVisit(Tree<IDatabaseCommandOperation> _this)
         {
-            var _accountbalanceforeignKeys =
+            var accountBalanceForeignKeys =
                 _this.Apply(
                     new CollectExistingAccountBalanceForeignKeysVisitor(),
                     g => g.AccountBalanceForeignEntityKeys);
 
-            var _accountBalanceForeigns =
-                _queryRepository.GetAccountForeignBalances(_executionContext, _accountbalanceforeignKeys).Values;
+            var accountBalanceForeigns =
+                _queryRepository.GetAccountForeignBalances(_executionContext, accountBalanceForeignKeys).Values;
 
             var accountBalanceForeignKeyComparer = new AccountBalanceForeignKeyComparer();
             // Only pairs with no stored balance get a new row. All three amounts start at zero, so
             // the later updates build on a zero base.
             foreach (var operation in
-                _accountbalanceforeignKeys.Except(_accountBalanceForeigns, accountBalanceForeignKeyComparer)
+                accountBalanceForeignKeys.Except(accountBalanceForeigns, accountBalanceForeignKeyComparer)
                     .Select(
                         g =>
                         new AccountBalanceForeignEntity()

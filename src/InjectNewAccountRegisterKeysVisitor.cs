@@ -103,14 +103,14 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
         {
             // The keys are collected from the whole tree before the lookup, so one query covers
             // every update in the batch.
-            var _accountregisterKeys =
+            var accountRegisterKeys =
                 _this.Apply(new CollectExistingAccountRegisterKeysVisitor(), g => g.AccountRegisterEntityKeys);
 
-            var _accountRegisters = _queryRepository.GetAccountRegisters(_executionContext, _accountregisterKeys).Values;
+            var accountRegisters = _queryRepository.GetAccountRegisters(_executionContext, accountRegisterKeys).Values;
 
             // Except keeps only the keys with no stored row. It also de-duplicates again, so each
             // missing row is created once.
-            foreach (var operation in _accountregisterKeys.Except(_accountRegisters, new AccountRegisterKeyComparer())
+            foreach (var operation in accountRegisterKeys.Except(accountRegisters, new AccountRegisterKeyComparer())
                 .Select(
                     g =>
                     new AccountRegisterEntity()

@@ -72,28 +72,27 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
 		{
 			var visitor = new CollectExistingCardRegisterKeysVisitor();
 
-			// These are the keys the batch updates target, not rows known to exist; the name says
-			// otherwise.
-			var existingEntityKeys = _this.Apply(visitor, g => g.CardRegisterEntityKeys);
+			// These are the keys the batch updates target, not rows known to exist.
+			var targetedEntityKeys = _this.Apply(visitor, g => g.CardRegisterEntityKeys);
 
-			var existingCardRegisters = _queryRepository.GetCardRegisters(_executionContext, existingEntityKeys).Values;
+			var existingCardRegisters = _queryRepository.GetCardRegisters(_executionContext, targetedEntityKeys).Values;
 
 			var comparer = new CardRegisterKeyComparer();
 
-			var cardRegisterEntities = 
-				(from entityKeys in existingEntityKeys.Except(existingCardRegisters, comparer)	
+			var saveOperations = 
+				(from entityKey in targetedEntityKeys.Except(existingCardRegisters, comparer)	
 				 select new CardRegisterEntity()
 				 {
-					 CardId = entityKeys.CardId,
-					 Year = entityKeys.Year,
-					 Month = entityKeys.Month,
+					 CardId = entityKey.CardId,
+					 Year = entityKey.Year,
+					 Month = entityKey.Month,
 					 Activity = 0,
 					 Adjustment = 0
 				 }).Select(g => new SaveEntityOperation<CardRegisterEntity>(g));
 			
-			foreach (var cardRegisterEntity in cardRegisterEntities)
+			foreach (var saveOperation in saveOperations)
 			{
-				_this.AddChild(cardRegisterEntity);
+				_this.AddChild(saveOperation);
 			}
 
 			// Returning false leaves the rest of the tree to the normal visit; this step only adds

@@ -39,12 +39,12 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
             // The collector walks the whole tree first, so every update is known before the
             // repository is queried once for all names.
             var updateOperations = _this.Apply(new CollectExistingCompanyPropertyVisitor(), v => v.CompanyPropertyOperations);
-            var existingKeys = updateOperations.Select(k => k.Name).ToArray();
-            var existingCompanyProperties = _queryRepository.GetCompanyPropertyByName(_executionContext, existingKeys).Values.Select(c => c.Name);
+            var updatedNames = updateOperations.Select(k => k.Name).ToArray();
+            var existingCompanyProperties = _queryRepository.GetCompanyPropertyByName(_executionContext, updatedNames).Values.Select(c => c.Name);
             // Updates of one missing name are grouped, so each missing property gets one save.
-            foreach (var entity in updateOperations.Where(g => !existingCompanyProperties.Contains(g.Name)).GroupBy(g => g.Name).Select(g => g.First()).Select(g => new CompanyPropertyEntity { Name = g.Name, Type = (int)g.Type }).Select(g => new SaveEntityOperation<CompanyPropertyEntity>(g)))
+            foreach (var operation in updateOperations.Where(g => !existingCompanyProperties.Contains(g.Name)).GroupBy(g => g.Name).Select(g => g.First()).Select(g => new CompanyPropertyEntity { Name = g.Name, Type = (int)g.Type }).Select(g => new SaveEntityOperation<CompanyPropertyEntity>(g)))
             {
-                _this.AddChild(entity);
+                _this.AddChild(operation);
             }
 
             // Returning false skips the per-node visit, whose Apply does nothing anyway; all the

@@ -87,26 +87,26 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
 			var visitor = new CollectExistingEmployeePayrollDetailsEntitlementAccrualKeysVisitor();
 
 			// Holds the targeted keys; only some of them may already exist in the database.
-			var existingEntityKeys = _this.Apply(visitor, g => g.EmployeePayrollDetailsEntitlementAccrualEntityKeys);			
+			var targetedEntityKeys = _this.Apply(visitor, g => g.EmployeePayrollDetailsEntitlementAccrualEntityKeys);			
 
-			var existingEmployeePayrollDetailsEntitlementAccruals = _queryRepository.GetEmployeePayrollDetailsEntitlementAccruals(_executionContext, existingEntityKeys).Values;
+			var existingEmployeePayrollDetailsEntitlementAccruals = _queryRepository.GetEmployeePayrollDetailsEntitlementAccruals(_executionContext, targetedEntityKeys).Values;
 
 			var comparer = new EmployeePayrollDetailsEntitlementAccrualKeyComparer();
 
-			var employeePayrollDetailsEntitlementAccrualEntities =
-				(from entityKeys in existingEntityKeys.Except(existingEmployeePayrollDetailsEntitlementAccruals, comparer)
+			var saveOperations =
+				(from entityKey in targetedEntityKeys.Except(existingEmployeePayrollDetailsEntitlementAccruals, comparer)
 				 select new EmployeePayrollDetailsEntitlementAccrualEntity
 				 {
-					 EmployeePayrollDetailsId = entityKeys.EmployeePayrollDetailsId,
-					 EntitlementPayrollCategoryId = entityKeys.EntitlementPayrollCategoryId,
-					 PayrollYear = entityKeys.PayrollYear,
+					 EmployeePayrollDetailsId = entityKey.EmployeePayrollDetailsId,
+					 EntitlementPayrollCategoryId = entityKey.EntitlementPayrollCategoryId,
+					 PayrollYear = entityKey.PayrollYear,
 					 CarryOver = 0
 				 }).
 				 Select(g => new SaveEntityOperation<EmployeePayrollDetailsEntitlementAccrualEntity>(g));
 
-			foreach (var employeePayrollDetailsEntitlementAccrualEntity in employeePayrollDetailsEntitlementAccrualEntities)
+			foreach (var saveOperation in saveOperations)
 			{
-				_this.AddChild(employeePayrollDetailsEntitlementAccrualEntity);
+				_this.AddChild(saveOperation);
 			}
 
 			// The added children run with the rest of the tree; this step does not stop the visit.

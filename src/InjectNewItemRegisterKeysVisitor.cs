@@ -72,19 +72,19 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
 			var visitor = new CollectExistingItemRegisterKeysVisitor();
 
 			// These are targeted keys; the query below decides which already exist.
-			var existingEntityKeys = _this.Apply(visitor, g => g.ItemRegisterEntityKeys);
+			var targetedEntityKeys = _this.Apply(visitor, g => g.ItemRegisterEntityKeys);
 
-			var existingItemRegisters = _queryRepository.GetItemRegisters(_executionContext, existingEntityKeys).Values;
+			var existingItemRegisters = _queryRepository.GetItemRegisters(_executionContext, targetedEntityKeys).Values;
 
 			var comparer = new ItemRegisterKeyComparer();
 
-			var itemRegisterEntities = 
-				(from entityKeys in existingEntityKeys.Except(existingItemRegisters, comparer)
+			var saveOperations = 
+				(from entityKey in targetedEntityKeys.Except(existingItemRegisters, comparer)
 				 select new ItemRegisterEntity()
 				 {
-					 ItemId = entityKeys.ItemId,
-					 Year = entityKeys.Year,
-					 Month = entityKeys.Month,
+					 ItemId = entityKey.ItemId,
+					 Year = entityKey.Year,
+					 Month = entityKey.Month,
 					 PurchaseUnits = null,
 					 PurchaseAmount = null,
 					 SoldUnits = null,
@@ -92,9 +92,9 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
 					 CostOfSales = 0
 				 }).Select(g => new SaveEntityOperation<ItemRegisterEntity>(g));
 			
-			foreach (var itemRegisterEntity in itemRegisterEntities)
+			foreach (var saveOperation in saveOperations)
 			{
-				_this.AddChild(itemRegisterEntity);
+				_this.AddChild(saveOperation);
 			}
 
 			// Returning false lets the normal visit continue over the tree, including the added

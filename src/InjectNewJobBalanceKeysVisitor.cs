@@ -64,7 +64,7 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
       JobBalanceKeyComparer missingJobBalanceKeysComparer = new JobBalanceKeyComparer();
       // A balance row is identified by JobId and AccountId. Keys with no matching loaded
       // projection get a new entity. An empty key set means no lookup results and no saves.
-      foreach (var missingSaveNewJobBalanceOperation in from undefinedJobBalanceKeys in jobBalanceEntityKeys.Except(currentJobBalanceEntities, missingJobBalanceKeysComparer)
+      foreach (var missingSaveNewJobBalanceOperation in from undefinedJobBalanceKey in jobBalanceEntityKeys.Except(currentJobBalanceEntities, missingJobBalanceKeysComparer)
                                                       select
                                                         new JobBalanceEntity()
                                                         {
@@ -72,8 +72,8 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
                                                           // update to the current balance on a new pair starts
                                                           // from nothing. For example, adding 120 leaves
                                                           // CurrentBalance at 120.
-                                                          JobId = undefinedJobBalanceKeys.JobId,
-                                                          AccountId = undefinedJobBalanceKeys.AccountId,
+                                                          JobId = undefinedJobBalanceKey.JobId,
+                                                          AccountId = undefinedJobBalanceKey.AccountId,
                                                           OpeningBalance = decimal.Zero,
                                                           CurrentBalance = decimal.Zero
                                                         } into newJobBalanceEntity
@@ -110,10 +110,10 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
         {
           return _updateJobBalanceOperations.SelectMany(g => g.Keys.Select(key =>
           {
-            var newjobbalancekeyproj = ARLiveDynamicType<VALNEVIK.Huxley.API.Projections.IJobBalanceKey>.NewInstance();
-            newjobbalancekeyproj.JobId = key.JobId;
-            newjobbalancekeyproj.AccountId = key.AccountId;
-            return newjobbalancekeyproj;
+            var newJobBalanceKey = ARLiveDynamicType<VALNEVIK.Huxley.API.Projections.IJobBalanceKey>.NewInstance();
+            newJobBalanceKey.JobId = key.JobId;
+            newJobBalanceKey.AccountId = key.AccountId;
+            return newJobBalanceKey;
           })).Distinct(new JobBalanceKeyComparer()).ToArray();
         }
       }

@@ -67,7 +67,7 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
       // without a stored row yields one new entity. Except also drops duplicates, though the keys
       // are already distinct. If no update batch targets JobCache, the key array is empty and
       // nothing is added.
-      foreach (var missingSaveNewJobCacheOperation in from undefinedJobCacheKeys in jobCacheEntityKeys.Except(currentJobCacheEntities, missingJobCacheKeysComparer)
+      foreach (var missingSaveNewJobCacheOperation in from undefinedJobCacheKey in jobCacheEntityKeys.Except(currentJobCacheEntities, missingJobCacheKeysComparer)
                                                       select
                                                         new JobCacheEntity()
                                                         {
@@ -75,7 +75,7 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
                                                           // zero so the later batch update applies to a
                                                           // neutral row. For example, adding 50 to Income on a
                                                           // new job leaves Income at 50.
-                                                          JobId = undefinedJobCacheKeys.JobId,
+                                                          JobId = undefinedJobCacheKey.JobId,
                                                           Income = decimal.Zero,
                                                           Cost = decimal.Zero,
                                                           Expense = decimal.Zero,
@@ -119,9 +119,9 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
         {
           return _updateBatchOnJobCacheEntities.SelectMany(g => g.Keys.Select(key =>
           {
-            var newjobcachekeyproj = ARLiveDynamicType<VALNEVIK.Huxley.API.Projections.IJobCacheKey>.NewInstance();
-            newjobcachekeyproj.JobId = key.JobId;
-            return newjobcachekeyproj;
+            var newJobCacheKey = ARLiveDynamicType<VALNEVIK.Huxley.API.Projections.IJobCacheKey>.NewInstance();
+            newJobCacheKey.JobId = key.JobId;
+            return newJobCacheKey;
           })).Distinct(new JobCacheKeyComparer()).ToArray();
         }
       }

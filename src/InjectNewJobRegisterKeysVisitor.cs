@@ -65,7 +65,7 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
       // A register row is identified by job, account, year and month together. A key is new when
       // no loaded projection matches all four. The same job and account in another month still
       // counts as missing, so it gets its own zero row.
-      foreach (var missingSaveNewJobRegisterOperation in from undefinedJobRegisterKeys in jobRegisterEntityKeys.Except(currentJobRegisterEntities, missingJobRegisterKeysComparer)
+      foreach (var missingSaveNewJobRegisterOperation in from undefinedJobRegisterKey in jobRegisterEntityKeys.Except(currentJobRegisterEntities, missingJobRegisterKeysComparer)
                                                       select
                                                         new JobRegisterEntity()
                                                         {
@@ -73,10 +73,10 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
                                                           // so the saved row matches what the update targets.
                                                           // Income, cost and expense, and their 13Period
                                                           // variants, start at zero.
-                                                          JobId = undefinedJobRegisterKeys.JobId,
-                                                          AccountId = undefinedJobRegisterKeys.AccountId,
-                                                          Year = undefinedJobRegisterKeys.Year,
-                                                          Month = undefinedJobRegisterKeys.Month,
+                                                          JobId = undefinedJobRegisterKey.JobId,
+                                                          AccountId = undefinedJobRegisterKey.AccountId,
+                                                          Year = undefinedJobRegisterKey.Year,
+                                                          Month = undefinedJobRegisterKey.Month,
                                                           Income = decimal.Zero,
                                                           Cost = decimal.Zero,
                                                           Expense = decimal.Zero,
@@ -119,12 +119,12 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
           return _updateBatchOnJobRegisterEntities.SelectMany(g => g.Keys.Select(key =>
           {
             // Each key is copied into a fresh projection that holds only the four key parts.
-            var newjobregisterkeyproj = ARLiveDynamicType<VALNEVIK.Huxley.API.Projections.IJobRegisterKey>.NewInstance();
-            newjobregisterkeyproj.JobId = key.JobId;
-            newjobregisterkeyproj.AccountId = key.AccountId;
-            newjobregisterkeyproj.Year = key.Year;
-            newjobregisterkeyproj.Month = key.Month;
-            return newjobregisterkeyproj;
+            var newJobRegisterKey = ARLiveDynamicType<VALNEVIK.Huxley.API.Projections.IJobRegisterKey>.NewInstance();
+            newJobRegisterKey.JobId = key.JobId;
+            newJobRegisterKey.AccountId = key.AccountId;
+            newJobRegisterKey.Year = key.Year;
+            newJobRegisterKey.Month = key.Month;
+            return newJobRegisterKey;
           })).Distinct(new JobRegisterKeyComparer()).ToArray();
         }
       }
