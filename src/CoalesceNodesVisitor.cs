@@ -34,7 +34,7 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
         private readonly List<PayRunDocumentDeleteEntityOperationByFilter> _payRunDocumentDeleteEntityOperations = new List<PayRunDocumentDeleteEntityOperationByFilter>();
         private readonly List<EmployeePayrollCategoryRegisterUpdateActivityDatabaseOperation>_employeePayrollCategoryRegisterUpdateActivityDatabaseOperations= new List<EmployeePayrollCategoryRegisterUpdateActivityDatabaseOperation>();
         private readonly List<InventoriedItemUpdateUnitCountAndUnitAmountDatabaseOperation> _inventoriedItemUpdateUnitCountAndUnitAmountDatabaseOperations = new List<InventoriedItemUpdateUnitCountAndUnitAmountDatabaseOperation>();
-        private readonly List<EmployeePaymentEventIsEditableUpdateDatabaseOperation> _employeePaymentEventIsEditableUpdateDatabaseOperation = new List<EmployeePaymentEventIsEditableUpdateDatabaseOperation>();
+        private readonly List<EmployeePaymentEventIsEditableUpdateDatabaseOperation> _employeePaymentEventIsEditableUpdateDatabaseOperations = new List<EmployeePaymentEventIsEditableUpdateDatabaseOperation>();
         private readonly List<AccountUpdateConversionOpeningBalanceDatabaseOperation> _accountUpdateConversionOpeningBalanceDatabaseOperations = new List<AccountUpdateConversionOpeningBalanceDatabaseOperation>();
         private readonly List<SequenceNumberUpdateLastNumberDatabaseOperation> _sequenceNumberUpdateLastNumberDatabaseOperations = new List<SequenceNumberUpdateLastNumberDatabaseOperation>();
 
@@ -172,7 +172,7 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
 
             if (current is EmployeePaymentEventIsEditableUpdateDatabaseOperation)
             {
-                _employeePaymentEventIsEditableUpdateDatabaseOperation.Add(current as EmployeePaymentEventIsEditableUpdateDatabaseOperation);
+                _employeePaymentEventIsEditableUpdateDatabaseOperations.Add(current as EmployeePaymentEventIsEditableUpdateDatabaseOperation);
                 return new NullDatabaseCommandOperation();
             }
 
@@ -377,9 +377,9 @@ namespace VALNEVIK.ARLive.DatabaseOperationProcessor.LLBLGen
 
             // This is the last group added, so its merged operations are the last children put on
             // the root by this visitor.
-            if (_employeePaymentEventIsEditableUpdateDatabaseOperation.Count > 0)
+            if (_employeePaymentEventIsEditableUpdateDatabaseOperations.Count > 0)
             {
-                foreach (var op in EmployeePaymentEventIsEditableUpdateDatabaseOperation.CoalesceOperations(_employeePaymentEventIsEditableUpdateDatabaseOperation))
+                foreach (var op in EmployeePaymentEventIsEditableUpdateDatabaseOperation.CoalesceOperations(_employeePaymentEventIsEditableUpdateDatabaseOperations))
                 {
                     Root.AddChild(op);
                 }
